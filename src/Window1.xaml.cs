@@ -141,7 +141,10 @@ namespace GlassNotes
             else
             {
                 //existing file name
-                SaveRichFile(filePath);
+                if (System.IO.Path.GetExtension(filePath).ToUpper() == ".RTF")
+                    SaveRichFile(filePath);
+                else
+                    SaveOtherFile(filePath);
             }
         }
 

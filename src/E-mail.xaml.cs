@@ -31,19 +31,19 @@ namespace GlassNotes
         private void SendE_Click(object sender, RoutedEventArgs e)
         {
             //mail host stuff goes right here
-            SmtpClient sc = new SmtpClient("smtp.gmail.com", 587);
+            SmtpClient sc = new SmtpClient(Properties.Settings.Default.SmtpHost, Properties.Settings.Default.SmtpPort);
             sc.DeliveryMethod = SmtpDeliveryMethod.Network;
             // Port 587 requires the connection to be upgraded to TLS before the credentials are
             // sent, and EnableSsl turns that on.
             sc.EnableSsl = true;
 
-            NetworkCredential nc = new NetworkCredential("bugreports@glassnotes.example", "<SMTP_PASSWORD>");
+            NetworkCredential nc = new NetworkCredential(Properties.Settings.Default.ReportAddress, Properties.Settings.Default.SmtpPassword);
 
             sc.Credentials = nc;
 
             // Sender and recipient are the same address, so every report lands in the mailbox
             // these credentials sign in to.
-            MailMessage msg = new MailMessage("bugreports@glassnotes.example", "bugreports@glassnotes.example");
+            MailMessage msg = new MailMessage(Properties.Settings.Default.ReportAddress, Properties.Settings.Default.ReportAddress);
 
             msg.Subject = SubjectBox.Text;
             msg.Body = BodyBox.Text;

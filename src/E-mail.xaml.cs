@@ -48,7 +48,21 @@ namespace GlassNotes
             msg.Subject = SubjectBox.Text;
             msg.Body = BodyBox.Text;
 
-            sc.Send(msg);
+            try
+            {
+                sc.Send(msg);
+            }
+            catch (SmtpException ex)
+            {
+                // No network or a refused login: the window stays open, so the report can be sent again.
+                MessageBox.Show(ex.Message, "Bug Report", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            finally
+            {
+                msg.Dispose();
+                sc.Dispose();
+            }
 
             // Send blocks until the server accepts the message, so the window closes only after
             // the hand-off.

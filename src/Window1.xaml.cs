@@ -12,8 +12,8 @@ namespace GlassNotes
     public partial class Window1 : Window
     {
         /// <summary>
-        /// Null after New and empty after a cancelled dialog both mean "no file yet", so Save falls
-        /// back to Save As.
+        /// Null after New, or empty, means "no file yet", so Save falls back to Save As. A cancelled
+        /// dialog keeps the known path.
         /// </summary>
         string filePath;
 
@@ -34,7 +34,20 @@ namespace GlassNotes
             // Element 0 is the executable path, so index 1 is the first real argument, such as a
             // file opened from the shell.
             if (param.Length > 1)
-                ReadFile(param[1].ToString());
+            {
+                try
+                {
+                    ReadFile(param[1].ToString());
+                    // Save then writes back to the opened file, as after Open.
+                    filePath = param[1];
+                    this.SetTitle(System.IO.Path.GetFileName(filePath));
+                }
+                catch (ArgumentException ex)
+                {
+                    // A damaged .rtf file is not loaded, and its path is not kept.
+                    MessageBox.Show(ex.Message, "Open", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
             this.richTextBox1.Focus();
         }
 
@@ -81,10 +94,20 @@ namespace GlassNotes
             // FilterIndex is 1-based, so 3 preselects "All".
             fileDlg.FilterIndex = 3;
             fileDlg.ShowDialog();
+            try
+            {
+                ReadFile(fileDlg.FileName);
+            }
+            catch (ArgumentException ex)
+            {
+                // A damaged .rtf file leaves the document, its path and its title as they were.
+                MessageBox.Show(ex.Message, "Open", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             // A cancelled dialog leaves FileName empty. ReadFile then does nothing because
-            // File.Exists("") is false.
-            filePath = fileDlg.FileName;
-            ReadFile(filePath);
+            // File.Exists("") is false, and the known path stays.
+            if (fileDlg.FileName != "")
+                filePath = fileDlg.FileName;
 
             // SafeFileName is only the name without folders, for example "notes.rtf", which keeps
             // the title short.
@@ -108,9 +131,9 @@ namespace GlassNotes
                     // inserting.
                     TextRange range = new TextRange(richTextBox1.Document.ContentStart,
                         richTextBox1.Document.ContentEnd);
-                    System.IO.FileStream fStream = new System.IO.FileStream(path, System.IO.FileMode.Open);
-                    range.Load(fStream, DataFormats.Rtf);
-                    fStream.Close();
+                    // Load throws on a damaged file, and using still closes the stream.
+                    using (System.IO.FileStream fStream = new System.IO.FileStream(path, System.IO.FileMode.Open))
+                        range.Load(fStream, DataFormats.Rtf);
                 }
                 else
                 {
@@ -156,6 +179,9 @@ namespace GlassNotes
             // Index 2 preselects "Text Document", so an unchanged filter saves plain text.
             saveFile.FilterIndex = 2;
             saveFile.ShowDialog();
+            // A cancelled dialog leaves FileName empty, and the known path stays.
+            if (saveFile.FileName == "")
+                return;
             filePath = saveFile.FileName;
 
             //get file extension
@@ -296,19 +322,27 @@ namespace GlassNotes
                 //font family is not a string, but subsequent calls are so conversion is needed.
                 richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontFamilyProperty, (fontPicker.Font.Name));
 
-                //Font Size
-                richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontSizeProperty, fontPicker.Font.Size.ToString());
+                //Font Size, from points to device-independent pixels (96 to the inch, 72 points)
+                richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontSizeProperty, fontPicker.Font.SizeInPoints * 96.0 / 72.0);
 
                 //Bold Test
                 if (fontPicker.Font.Bold)
                 {
                     richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontWeightProperty, FontWeights.Bold);
                 }
+                else
+                {
+                    richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontWeightProperty, FontWeights.Normal);
+                }
 
                 //Italic Test
                 if (fontPicker.Font.Italic)
                 {
                     richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontStyleProperty, FontStyles.Italic);
+                }
+                else
+                {
+                    richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontStyleProperty, FontStyles.Normal);
                 }
 
                 //Regular Test

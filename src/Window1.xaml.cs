@@ -37,7 +37,7 @@ namespace GlassNotes
             {
                 try
                 {
-                    ReadFile(param[1].ToString());
+                    ReadFile(param[1]);
                     // Save then writes back to the opened file, as after Open.
                     filePath = param[1];
                     this.SetTitle(System.IO.Path.GetFileName(filePath));
@@ -122,7 +122,7 @@ namespace GlassNotes
             if (System.IO.File.Exists(path))
             {
                 //found file, extract extension
-                string ext = System.IO.Path.GetExtension(path).ToString();
+                string ext = System.IO.Path.GetExtension(path);
                 // Upper-casing lets ".rtf", ".Rtf" and ".RTF" all take the rich-text branch.
                 ext = ext.ToUpper();
                 if (ext == ".RTF")
@@ -185,7 +185,7 @@ namespace GlassNotes
             filePath = saveFile.FileName;
 
             //get file extension
-            string ext = System.IO.Path.GetExtension(filePath).ToString();
+            string ext = System.IO.Path.GetExtension(filePath);
             ext = ext.ToUpper();
 
             // Only a ".rtf" extension keeps formatting. Any other extension, or none at all, is
@@ -320,7 +320,7 @@ namespace GlassNotes
             if (result == System.Windows.Forms.DialogResult.OK)   // Test result.
             {
                 //font family is not a string, but subsequent calls are so conversion is needed.
-                richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontFamilyProperty, (fontPicker.Font.Name));
+                richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontFamilyProperty, fontPicker.Font.Name);
 
                 //Font Size, from points to device-independent pixels (96 to the inch, 72 points)
                 richTextBox1.Selection.ApplyPropertyValue(System.Windows.Controls.Control.FontSizeProperty, fontPicker.Font.SizeInPoints * 96.0 / 72.0);

@@ -24,7 +24,7 @@ namespace GlassNotes
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             GlassLib.Dwm.Glass[this].Enabled = true;
-            //"-1" lets the glass extend to ctxtire form, regardless of borders
+            //"-1" lets the glass extend to entire form, regardless of borders
             GlassLib.Dwm.Glass[this].Margins = new Thickness(-1);
         }
 

@@ -294,14 +294,14 @@ namespace GlassNotes
         /// </summary>
         private void ChangeSelectedTextColor(byte a, byte r, byte g, byte b)
         {
-            // Create a default red span.
-            Span redSpan = new Span(richTextBox1.Selection.Start,
+            // Create a span over the selection.
+            Span colorSpan = new Span(richTextBox1.Selection.Start,
                 richTextBox1.Selection.End);
             Color newColor = Color.FromArgb(a, r, g, b);
             // Create a default brush.
             SolidColorBrush brush = new SolidColorBrush(newColor);
             // Set the foreground color to the default color.
-            redSpan.Foreground = brush;
+            colorSpan.Foreground = brush;
         }
 
         private void LeftAlign_Click(object sender, RoutedEventArgs e)
